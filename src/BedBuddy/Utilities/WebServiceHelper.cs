@@ -81,6 +81,11 @@ namespace BedBuddy.Utilities
                     position.latitude = "59.911258";
                     position.longitude = "10.752092";
                 }
+                else
+                {
+                    position.latitude = RegeditHelper.getLatitude();
+                    position.longitude = RegeditHelper.getLongitude();
+                }
             }
             return position;
         }
