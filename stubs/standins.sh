@@ -17,9 +17,15 @@ cat > "$HOME/.mono/config" <<CONFIG
   </dllmap>
 </configuration>
 CONFIG
+# The update feed comes over HTTPS, with a certificate made once for this HOME and trusted by its Mono
+if [ ! -f "$HOME/.updates.pem" ]; then
+    openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=updates.example -addext subjectAltName=DNS:updates.example \
+        -keyout "$HOME/.updates.key" -out "$HOME/.updates.pem" 2>/dev/null
+    cert-sync --quiet --user "$HOME/.updates.pem"
+fi
 export PATH="$STUBS:$PATH" GAMMA_RAMP="$HOME/.gamma-ramp" SHUTDOWN_LOG="$HOME/.shutdown-log"
 port=${BEDBUDDY_PORT:-8642}
-python3 "$STUBS/webservices.py" "$port" "${BEDBUDDY_UPDATES:-$STUBS/updates}" &
+python3 "$STUBS/webservices.py" "$port" "${BEDBUDDY_UPDATES:-$STUBS/updates}" "$HOME/.updates.pem" "$HOME/.updates.key" &
 pids=$!
 export http_proxy=http://127.0.0.1:$port
 if [ -z "$DISPLAY" ]; then

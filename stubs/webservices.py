@@ -1,13 +1,13 @@
 """Stand-in for the web services BedBuddy calls, served as an HTTP proxy on 127.0.0.1.
 
-Usage: python3 webservices.py PORT UPDATES_FOLDER. BedBuddy reaches it through the http_proxy variable.
+Usage: python3 webservices.py PORT UPDATES_FOLDER CERT KEY. BedBuddy reaches it through the http_proxy variable.
 - www.google.com: any page (the connection check)
 - checkip.dyndns.org: the caller's address
 - www.telize.com/geoip/IP: latitude and longitude of IP from positions.tsv beside this file
 - www.earthtools.org/sun/LAT/LON/DAY/MONTH/TZ/DST: sunrise and sunset from the sunrise equation
-- updates.example/PATH: the file PATH under UPDATES_FOLDER
+- https://updates.example/PATH (tunnelled, with the certificate CERT): the file PATH under UPDATES_FOLDER
 """
-import datetime, json, math, os, sys
+import datetime, json, math, os, ssl, sys
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import urlsplit
 
@@ -35,9 +35,21 @@ def clock(minutes):
 
 
 class Handler(BaseHTTPRequestHandler):
+    tunnel = None
+
+    def do_CONNECT(self):
+        """Opens a TLS tunnel to updates.example, whose requests do_GET then answers."""
+        if self.path != "updates.example:443":
+            return self.send_error(404)
+        self.send_response(200)
+        self.end_headers()
+        self.connection = TLS.wrap_socket(self.connection, server_side=True)
+        self.rfile, self.wfile = self.connection.makefile("rb"), self.connection.makefile("wb", buffering=0)
+        self.tunnel, self.close_connection = "https://updates.example", False
+
     def do_GET(self):
         try:
-            body, kind = self.answer(urlsplit(self.path))
+            body, kind = self.answer(urlsplit((self.tunnel or "") + self.path))
         except (ValueError, IndexError):
             body, kind = None, None
         data = (body if body is not None else "not found").encode()
@@ -68,7 +80,7 @@ class Handler(BaseHTTPRequestHandler):
             body, kind = ("<sun><location><latitude>%s</latitude><longitude>%s</longitude></location>"
                           "<morning><sunrise>%s</sunrise></morning><evening><sunset>%s</sunset></evening></sun>"
                           % (lat, lon, clock(rise), clock(set_))), "text/xml"
-        elif url.hostname == "updates.example":
+        elif url.hostname == "updates.example" and url.scheme == "https":
             path = os.path.realpath(os.path.join(UPDATES, url.path.lstrip("/")))
             if path.startswith(UPDATES + os.sep) and os.path.isfile(path):
                 with open(path, encoding="utf-8") as f:
@@ -78,4 +90,6 @@ class Handler(BaseHTTPRequestHandler):
 
 if __name__ == "__main__":
     UPDATES = os.path.realpath(sys.argv[2])
+    TLS = ssl.SSLContext(ssl.PROTOCOL_TLS_SERVER)
+    TLS.load_cert_chain(sys.argv[3], sys.argv[4])
     ThreadingHTTPServer(("127.0.0.1", int(sys.argv[1])), Handler).serve_forever()

@@ -19,14 +19,17 @@ namespace BedBuddy
             Application.SetCompatibleTextRenderingDefault(false);
             AppDomain.CurrentDomain.ProcessExit += new EventHandler(OnProcessExit);
 
-            if(WebServiceHelper.isUpdateAvailable("http://updates.example/autoUpdater/app-updates.xml"))
+            if(WebServiceHelper.isUpdateAvailable("https://updates.example/autoUpdater/app-updates.xml"))
             {
                 try
                 {
                     //Start autoupdater if hasInternetConnection
-                    AutoUpdater.Start("http://updates.example/autoUpdater/app-updates.xml");
-                    //Put the programm to sleep while it is updating
-                    Thread.Sleep(15000);
+                    AutoUpdater.Start("https://updates.example/autoUpdater/app-updates.xml");
+                    //Keep the program's messages running for 15 seconds while it is updating
+                    System.Windows.Forms.Timer updating = new System.Windows.Forms.Timer { Interval = 15000 };
+                    updating.Tick += (sender, e) => Application.ExitThread();
+                    updating.Start();
+                    Application.Run();
                 }
                 catch(Exception ex)
                 {
@@ -43,7 +46,6 @@ namespace BedBuddy
                     MessageBox.Show("Another instance is already running.");
                     return;
                 }
-                GC.KeepAlive(m);
 
                 //Checkes if it is first time using the ap, and if the user has licence
                 RegeditHelper.checkRegisterSetup();
@@ -69,6 +71,7 @@ namespace BedBuddy
                     ColorChange.SaveDefaultBrightness(); //Save defualt brightness of computer while running the app
                     Application.Run(new Main(firstTime, trialPeriodExpired));
                 }
+                GC.KeepAlive(m);
             }
         }
 

@@ -28,9 +28,6 @@ namespace BedBuddy.Tests
 
         public BedBuddyTests()
         {
-            // GetComputer_InternetIP never closes its response, so each call holds a connection to
-            // checkip until it is collected; the program calls it once, the tests many times
-            ServicePointManager.DefaultConnectionLimit = int.MaxValue;
             Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\BedBuddy", false);
             using (RegistryKey run = Registry.CurrentUser.OpenSubKey(RunKey, true))
             {
@@ -131,8 +128,8 @@ namespace BedBuddy.Tests
         [Fact]
         public void Update_IsAvailableOnlyForANewerFeedVersion()
         {
-            Assert.True(WebServiceHelper.isUpdateAvailable("http://updates.example/newer/autoUpdater/app-updates.xml"));
-            Assert.False(WebServiceHelper.isUpdateAvailable("http://updates.example/autoUpdater/app-updates.xml"));
+            Assert.True(WebServiceHelper.isUpdateAvailable("https://updates.example/newer/autoUpdater/app-updates.xml"));
+            Assert.False(WebServiceHelper.isUpdateAvailable("https://updates.example/autoUpdater/app-updates.xml"));
         }
 
         [Fact]
@@ -141,6 +138,9 @@ namespace BedBuddy.Tests
             Model.SunInformation info = WebServiceHelper.GetSunInfo(WebServiceHelper.HasInternetConnection());
             Assert.Equal("52.520008", RegeditHelper.getLatitude());
             Assert.True(TimeSpan.Parse(info.sunrise) < TimeSpan.Parse(info.sunset));
+            // in the local time zone: the sun is highest over the table position at about 11:00 UTC
+            TimeSpan noon = TimeSpan.FromTicks((TimeSpan.Parse(info.sunrise) + TimeSpan.Parse(info.sunset)).Ticks / 2);
+            Assert.InRange((noon - TimeZoneInfo.Local.GetUtcOffset(DateTime.Now)).TotalHours, 10.5, 11.5);
             Assert.Equal(info.sunrise, RegeditHelper.getSunrise());
             Assert.Equal(info.sunset, RegeditHelper.getSunset());
         }
@@ -151,7 +151,7 @@ namespace BedBuddy.Tests
             RegeditHelper.setLatitude("40.4");
             RegeditHelper.setLongitude("-3.7");
             WebRequest.DefaultWebProxy = new FailingProxy(stubProxy, "www.telize.com");
-            Assert.NotNull(WebServiceHelper.GetSunInfo(true).sunrise);
+            TimeSpan.Parse(WebServiceHelper.GetSunInfo(true).sunrise);
         }
 
         [Fact]

@@ -298,16 +298,16 @@ namespace BedBuddy.Utilities
                 if(!registryNameExists)
                 {
                     rk.SetValue("Bed Buddy", '"' + Path.GetDirectoryName(Application.ExecutablePath) + @"\BedBuddy.exe" + '"');
-                    rk.Close();
                 }
             }
+            rk.Close();
             RegistryKey rk2 = Registry.CurrentUser.OpenSubKey(pathToKey, true);
             if (rk2 == null)
             {
                 rk2 = Registry.CurrentUser.CreateSubKey(pathToKey);
                 rk2.SetValue(FIRST_TIME, true);
-                rk2.Close();
             }
+            rk2.Close();
         }
     }
 }

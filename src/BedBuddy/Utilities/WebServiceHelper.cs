@@ -2,6 +2,7 @@ using BedBuddy.Model;
 using Newtonsoft.Json;
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Windows.Forms;
@@ -100,13 +101,15 @@ namespace BedBuddy.Utilities
                 WebRequest request = WebRequest.Create("http://checkip.dyndns.org");
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
-                WebResponse response = request.GetResponse();
-                stopwatch.Stop();
-                TimeSpan ts = stopwatch.Elapsed;
-                LogToFile.log("Timetaken to get computer IP-address: " , ts);
-                StreamReader stREader = new StreamReader(response.GetResponseStream());
-                string source = stREader.ReadToEnd();
-                return source.Replace("<html><head><title>Current IP Check</title></head><body>Current IP Address: ", string.Empty).Replace("</body></html>", string.Empty);
+                using (WebResponse response = request.GetResponse())
+                {
+                    stopwatch.Stop();
+                    TimeSpan ts = stopwatch.Elapsed;
+                    LogToFile.log("Timetaken to get computer IP-address: " , ts);
+                    StreamReader stREader = new StreamReader(response.GetResponseStream());
+                    string source = stREader.ReadToEnd();
+                    return source.Replace("<html><head><title>Current IP Check</title></head><body>Current IP Address: ", string.Empty).Replace("</body></html>", string.Empty);
+                }
             } 
             catch(Exception ex)
             {
@@ -128,7 +131,7 @@ namespace BedBuddy.Utilities
                 try
                 {
                     DateTime now = DateTime.Now;
-                    HttpWebRequest request = WebRequest.Create(string.Format("http://www.earthtools.org/sun/{0}/{1}/{2}/{3}/{4}/{5}", p.latitude, p.longitude, now.Day, now.Month, "1", "1")) as HttpWebRequest;
+                    HttpWebRequest request = WebRequest.Create(string.Format("http://www.earthtools.org/sun/{0}/{1}/{2}/{3}/{4}/{5}", p.latitude, p.longitude, now.Day, now.Month, TimeZoneInfo.Local.BaseUtcOffset.TotalHours.ToString(CultureInfo.InvariantCulture), TimeZoneInfo.Local.IsDaylightSavingTime(now) ? 1 : 0)) as HttpWebRequest;
                     Stopwatch stopwatch = new Stopwatch();
                     stopwatch.Start();
                     using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
@@ -157,7 +160,7 @@ namespace BedBuddy.Utilities
                 }
                 
             } 
-            else
+            if(info.sunrise == null)
             {
                 info.sunrise = RegeditHelper.getSunrise();
                 info.sunset = RegeditHelper.getSunset();
