@@ -23,6 +23,7 @@ namespace BedBuddy.Tests
     public class BedBuddyTests : IDisposable
     {
         private const string RunKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
+        private static readonly string LogPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BedBuddy", "log.txt");
         private readonly IWebProxy stubProxy = WebRequest.DefaultWebProxy;
         private readonly ContextMenuStrip tray;
 
@@ -262,8 +263,7 @@ namespace BedBuddy.Tests
             Assert.True(File.Exists(Environment.GetEnvironmentVariable("GAMMA_RAMP")));
             Assert.Equal(ushort.MaxValue, TopOfRedRamp());
             Assert.Equal("shutdown -a", File.ReadAllLines(Environment.GetEnvironmentVariable("SHUTDOWN_LOG")).Last());
-            string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BedBuddy", "log.txt");
-            Assert.EndsWith("Exiting from Exit-button on task icon", File.ReadAllLines(log).Last());
+            Assert.EndsWith("Exiting from Exit-button on task icon", File.ReadAllLines(LogPath).Last());
         }
 
         [Fact]
@@ -301,8 +301,7 @@ namespace BedBuddy.Tests
         public void Log_AppendsATimestampedLineWithTheElapsedTime()
         {
             LogToFile.log("Timetaken to test: ", TimeSpan.FromSeconds(2));
-            string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BedBuddy", "log.txt");
-            Assert.Matches(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d Timetaken to test: 00:00:02$", File.ReadAllLines(path).Last());
+            Assert.Matches(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d Timetaken to test: 00:00:02$", File.ReadAllLines(LogPath).Last());
         }
     }
 }
