@@ -67,7 +67,7 @@ namespace BedBuddy
             if (!RegeditHelper.getBalloonTipShown())
             {
                 ni.ShowBalloonTip(5000, "The application is still running", "The application is still running in the background ", ToolTipIcon.Info);
-                RegeditHelper.setBallonTipShown(true);
+                RegeditHelper.setBalloonTipShown(true);
             }
         }
 

@@ -103,7 +103,7 @@ namespace BedBuddy.Utilities
             rk.Close();
         }
 
-        public static void setBallonTipShown(bool value)
+        public static void setBalloonTipShown(bool value)
         {
             RegistryKey rk = Registry.CurrentUser.OpenSubKey(pathToKey, true);
             rk.SetValue(BALLOON_TIP_SHOWN, value);
