@@ -106,8 +106,8 @@ namespace BedBuddy.Utilities
                     stopwatch.Stop();
                     TimeSpan ts = stopwatch.Elapsed;
                     LogToFile.log("Timetaken to get computer IP-address: " , ts);
-                    StreamReader stREader = new StreamReader(response.GetResponseStream());
-                    string source = stREader.ReadToEnd();
+                    StreamReader streamReader = new StreamReader(response.GetResponseStream());
+                    string source = streamReader.ReadToEnd();
                     return source.Replace("<html><head><title>Current IP Check</title></head><body>Current IP Address: ", string.Empty).Replace("</body></html>", string.Empty);
                 }
             } 
