@@ -54,8 +54,8 @@ namespace BedBuddy
         {
             if (e.Button == MouseButtons.Left && Application.OpenForms["Main"] != null)
             {                
-                (Application.OpenForms["Main"] as Main).WindowState = FormWindowState.Normal;
-                (Application.OpenForms["Main"] as Main).Show();
+                Application.OpenForms["Main"].WindowState = FormWindowState.Normal;
+                Application.OpenForms["Main"].Show();
             }
         }
 

@@ -291,14 +291,10 @@ namespace BedBuddy.Utilities
         public static void checkRegisterSetup()
         {
             //Registering Bed Buddy to auto start with windows 
-            bool registryNameExists = false;
             RegistryKey rk = Registry.CurrentUser.OpenSubKey(pathToWinStartup, true);
             if (rk.GetValue("Bed Buddy") == null)
             {
-                if(!registryNameExists)
-                {
-                    rk.SetValue("Bed Buddy", '"' + Path.GetDirectoryName(Application.ExecutablePath) + @"\BedBuddy.exe" + '"');
-                }
+                rk.SetValue("Bed Buddy", '"' + Path.GetDirectoryName(Application.ExecutablePath) + @"\BedBuddy.exe" + '"');
             }
             rk.Close();
             RegistryKey rk2 = Registry.CurrentUser.OpenSubKey(pathToKey, true);

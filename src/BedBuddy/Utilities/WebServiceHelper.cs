@@ -29,7 +29,7 @@ namespace BedBuddy.Utilities
                 using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
                 {
                     StreamReader streamReader = new StreamReader(response.GetResponseStream());
-                    string responseString = streamReader.ReadToEnd().ToString();
+                    string responseString = streamReader.ReadToEnd();
 
                     //get version from xml feed
                     XDocument xmlDoc = XDocument.Parse(responseString);
@@ -37,7 +37,7 @@ namespace BedBuddy.Utilities
 
                     //get application version and return
                     Version appVersion = new Version(Application.ProductVersion);
-                    return webVersion > appVersion ? true : false;
+                    return webVersion > appVersion;
                 }
             }
             catch (Exception ex)
@@ -61,11 +61,10 @@ namespace BedBuddy.Utilities
                 using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
                 {
                     stopwatch.Stop();
-                    TimeSpan ts = stopwatch.Elapsed;
-                    LogToFile.log("Timetaken to get lat and lon: ", ts);
+                    LogToFile.log("Timetaken to get lat and lon: ", stopwatch.Elapsed);
 
                     StreamReader streamReader = new StreamReader(response.GetResponseStream());
-                    string responseString = streamReader.ReadToEnd().ToString();
+                    string responseString = streamReader.ReadToEnd();
                     
                     position = JsonConvert.DeserializeObject<Position>(responseString);
                     RegeditHelper.setLatitude(position.latitude);
@@ -104,8 +103,7 @@ namespace BedBuddy.Utilities
                 using (WebResponse response = request.GetResponse())
                 {
                     stopwatch.Stop();
-                    TimeSpan ts = stopwatch.Elapsed;
-                    LogToFile.log("Timetaken to get computer IP-address: " , ts);
+                    LogToFile.log("Timetaken to get computer IP-address: " , stopwatch.Elapsed);
                     StreamReader streamReader = new StreamReader(response.GetResponseStream());
                     string source = streamReader.ReadToEnd();
                     return source.Replace("<html><head><title>Current IP Check</title></head><body>Current IP Address: ", string.Empty).Replace("</body></html>", string.Empty);
@@ -137,10 +135,9 @@ namespace BedBuddy.Utilities
                     using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
                     {
                         stopwatch.Stop();
-                        TimeSpan ts = stopwatch.Elapsed;
-                        LogToFile.log("Timetaken to get Sunrise/Sunset: ", ts);
+                        LogToFile.log("Timetaken to get Sunrise/Sunset: ", stopwatch.Elapsed);
                         StreamReader streamReader = new StreamReader(response.GetResponseStream());
-                        string responseString = streamReader.ReadToEnd().ToString();
+                        string responseString = streamReader.ReadToEnd();
 
                         //get sunrise and sunset from xml feed
                         XDocument xmlDoc = XDocument.Parse(responseString);
@@ -205,8 +202,7 @@ namespace BedBuddy.Utilities
                     using (var stream = webClient.OpenRead("http://www.google.com"))
                     {
                         stopwatch.Stop();
-                        TimeSpan ts = stopwatch.Elapsed;
-                        LogToFile.log("Timetaken to check if internetConnection: ", ts);
+                        LogToFile.log("Timetaken to check if internetConnection: ", stopwatch.Elapsed);
                         return true;
                     }
                 }
