@@ -1,9 +1,7 @@
-using BedBuddy;
 using BedBuddy.Properties;
 using BedBuddy.Utilities;
 using BedBuddyMenus;
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace BedBuddy

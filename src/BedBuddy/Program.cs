@@ -1,5 +1,4 @@
 using AutoUpdaterDotNET;
-using BedBuddy;
 using BedBuddy.Utilities;
 using System;
 using System.Threading;

@@ -1,6 +1,5 @@
 using BedBuddy.Properties;
 using BedBuddy.Utilities;
-using System.Drawing;
 
 namespace BedBuddyMenus
 {
